@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Forms;
+using WebCam_Capture;
+
+namespace Webcam_Test
+{
+  // setup dialog: shows what the webcam sees
+  public class Form1 : Form
+  {
+    private PictureBox picture = new PictureBox { Dock = DockStyle.Fill };
+    private WebCamCapture WebCamCapture = new WebCamCapture();
+
+    public Form1()
+    {
+      Text = "WebCam Monitor";
+      Controls.Add(picture);
+      WebCamCapture.ImageCaptured += (source, e) => picture.BeginInvoke((Action)(() => picture.Image = e.WebCamImage));
+    }
+
+    protected override void OnLoad(EventArgs e)
+    {
+      WebCamCapture.CaptureWidth = picture.Width;
+      WebCamCapture.CaptureHeight = picture.Height;
+      WebCamCapture.Start(0);
+      base.OnLoad(e);
+    }
+
+    protected override void OnFormClosed(FormClosedEventArgs e)
+    {
+      WebCamCapture.Stop();
+      base.OnFormClosed(e);
+    }
+  }
+}
