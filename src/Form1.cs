@@ -14,21 +14,11 @@ namespace Webcam_Test
     {
       Text = "WebCam Monitor";
       Controls.Add(picture);
-      WebCamCapture.ImageCaptured += (source, e) => picture.BeginInvoke((Action)(() => picture.Image = e.WebCamImage));
-    }
-
-    protected override void OnLoad(EventArgs e)
-    {
       WebCamCapture.CaptureWidth = picture.Width;
       WebCamCapture.CaptureHeight = picture.Height;
-      WebCamCapture.Start(0);
-      base.OnLoad(e);
-    }
-
-    protected override void OnFormClosed(FormClosedEventArgs e)
-    {
-      WebCamCapture.Stop();
-      base.OnFormClosed(e);
+      WebCamCapture.ImageCaptured += (source, e) => picture.BeginInvoke((Action)(() => picture.Image = e.WebCamImage));
+      Load += (sender, e) => WebCamCapture.Start(0);
+      FormClosed += (sender, e) => WebCamCapture.Stop();
     }
   }
 }

@@ -42,6 +42,7 @@ namespace WebCam_Monitor
 
     public WebCamMonitorPlugin()
     {
+      WebCamCapture.ImageCaptured += WebCamCapture_ImageCaptured;
     }
 
     #region ISetupForm Members

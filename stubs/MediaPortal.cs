@@ -1,5 +1,4 @@
-// stand-in for the MediaPortal host: windows and controls from the skin file, no drawing;
-// the image control and the notify dialog print a line instead
+// stand-in for the MediaPortal host: no drawing, the image and the notify dialog print a line
 
 using System;
 using System.Collections.Generic;
@@ -103,7 +102,7 @@ namespace MediaPortal.GUI.Library
       foreach (XElement element in XDocument.Load(skinFile).Descendants("control"))
       {
         string type = (string)element.Element("type");
-        GUIControl control = type == "button" ? new GUIButtonControl() : type == "slider" ? new GUISliderControl() : (GUIControl)new GUIImage { MaskFileName = (string)element.Element("mask") ?? String.Empty };
+        GUIControl control = type == "button" ? new GUIButtonControl() : type == "slider" ? new GUISliderControl() : (GUIControl)new GUIImage();
         control.GetID = (int)element.Element("id");
         controls[control.GetID] = control;
       }
@@ -120,9 +119,7 @@ namespace MediaPortal.GUI.Library
 
     public GUIControl GetControl(int id)
     {
-      GUIControl control;
-      controls.TryGetValue(id, out control);
-      return control;
+      return controls.ContainsKey(id) ? controls[id] : null;
     }
 
     protected internal virtual void OnPageLoad()
@@ -138,7 +135,7 @@ namespace MediaPortal.GUI.Library
   {
     private static Dictionary<int, GUIWindow> windows = new Dictionary<int, GUIWindow>();
 
-    public static int ActiveWindow { get; private set; }
+    public static int ActiveWindow;
 
     public static void Add(GUIWindow window)
     {
@@ -156,7 +153,6 @@ namespace MediaPortal.GUI.Library
       windows[id].OnPageLoad();
     }
 
-    // a click on control controlId of the active window
     public static void Click(int controlId)
     {
       GUIWindow window = windows[ActiveWindow];

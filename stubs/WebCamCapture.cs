@@ -1,5 +1,4 @@
-// stand-in for the webcam control: no camera, it plays the pictures of the folder
-// that WEBCAM_FRAMES names, in name order, once
+// stand-in for the webcam: it plays the pictures of the folder WEBCAM_FRAMES names, once
 
 using System;
 using System.Drawing;
@@ -17,23 +16,18 @@ namespace WebCam_Capture
   {
     // each Start or Stop ends the delivery before it
     private int run;
-    public int CaptureWidth;
-    public int CaptureHeight;
-    public int TimeToCapture_milliseconds;
+    public int CaptureWidth, CaptureHeight, TimeToCapture_milliseconds;
 
     public event EventHandler<WebcamEventArgs> ImageCaptured;
 
-    public Size Size
-    {
-      get { return new Size(CaptureWidth, CaptureHeight); }
-    }
+    public Size Size => new Size(CaptureWidth, CaptureHeight);
 
     public void Start(ulong frameNumber)
     {
       Stop();
       int me = run;
       string[] files = Directory.GetFiles(Environment.GetEnvironmentVariable("WEBCAM_FRAMES"));
-      Array.Sort(files, StringComparer.Ordinal);
+      Array.Sort(files);
       new Thread(() =>
       {
         for (ulong frame = frameNumber; frame < (ulong)files.Length; frame++)

@@ -3,32 +3,67 @@ using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using MediaPortal.Dialogs;
+using MediaPortal.GUI.Library;
 using WebCam_Monitor;
 using Xunit;
 
 public class PluginTests
 {
-  // a whole-colour picture
-  static Bitmap Frame(Color colour)
+  static StringWriter output;
+
+  // one colour but for a black square of side square in the middle
+  static Bitmap Frame(Color colour, int square = 0)
   {
     Bitmap frame = new Bitmap(200, 200);
     using (Graphics graphics = Graphics.FromImage(frame))
     {
       graphics.Clear(colour);
+      graphics.FillRectangle(Brushes.Black, 100 - square / 2, 100 - square / 2, square, square);
     }
     return frame;
   }
 
-  // writes the frames into a new folder that WEBCAM_FRAMES names
-  static void Frames(params Bitmap[] frames)
+  static void AssertShows(Color colour, Image picture)
   {
-    string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-    Directory.CreateDirectory(folder);
+    Assert.Equal(colour.ToArgb(), ((Bitmap)picture).GetPixel(picture.Width / 2, picture.Height / 2).ToArgb());
+  }
+
+  static void WaitFor(Func<bool> done)
+  {
+    for (int i = 0; i < 100 && !done(); i++)
+    {
+      Application.DoEvents();
+      Thread.Sleep(50);
+    }
+  }
+
+  // opens the window as the host does on the frames and returns image 6
+  static GUIImage Open(int sensitivity, int captureTime, params Bitmap[] frames)
+  {
+    string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
     for (int i = 0; i < frames.Length; i++)
     {
       frames[i].Save(Path.Combine(folder, i + ".png"));
     }
     Environment.SetEnvironmentVariable("WEBCAM_FRAMES", folder);
+    GUIGraphicsContext.Skin = AppDomain.CurrentDomain.BaseDirectory;
+    WebCamMonitorPlugin plugin = new WebCamMonitorPlugin();
+    Assert.True(plugin.Init());
+    GUIWindowManager.Add(plugin);
+    GUIWindowManager.Add(new GUIDialogNotify());
+    ((GUISliderControl)plugin.GetControl(4)).IntValue = captureTime;
+    ((GUISliderControl)plugin.GetControl(5)).IntValue = sensitivity;
+    Console.SetOut(output = new StringWriter());
+    GUIWindowManager.ActivateWindow(plugin.GetID);
+    return (GUIImage)plugin.GetControl(6);
+  }
+
+  static bool Alerts(int sensitivity, params Bitmap[] frames)
+  {
+    Open(sensitivity, 0, frames);
+    Thread.Sleep(1000);
+    return output.ToString().Contains("notify");
   }
 
   [Fact]
@@ -44,17 +79,49 @@ public class PluginTests
   [Fact]
   public void SetupDialogShowsTheWebcam()
   {
-    Frames(Frame(Color.Green));
+    Open(1, 0, Frame(Color.Green));
     new WebCamMonitorPlugin().ShowPlugin();
     Form form = Application.OpenForms[0];
     PictureBox picture = (PictureBox)form.Controls[0];
-    for (int i = 0; i < 100 && picture.Image == null; i++)
-    {
-      Application.DoEvents();
-      Thread.Sleep(50);
-    }
-    Bitmap shown = (Bitmap)picture.Image;
+    WaitFor(() => picture.Image != null);
+    AssertShows(Color.Green, picture.Image);
     form.Close();
-    Assert.Equal(Color.Green.ToArgb(), shown.GetPixel(shown.Width / 2, shown.Height / 2).ToArgb());
+  }
+
+  [Fact]
+  public void InitFailsWithoutTheSkinFile()
+  {
+    GUIGraphicsContext.Skin = Path.GetTempPath();
+    Assert.False(new WebCamMonitorPlugin().Init());
+  }
+
+  [Fact]
+  public void WindowShowsEachFrame()
+  {
+    GUIImage image = Open(1, 0, Frame(Color.Red), Frame(Color.Blue));
+    Thread.Sleep(1000);
+    Assert.Equal(new Size(200, 200), image.MemoryImage.Size);
+    AssertShows(Color.Blue, image.MemoryImage);
+  }
+
+  [Fact]
+  public void FrameThatChangesNearlyEveryPixelAlerts()
+  {
+    Assert.True(Alerts(1, Frame(Color.Black), Frame(Color.White)));
+    Assert.False(Alerts(20, Frame(Color.White), Frame(Color.White)));
+    Assert.True(Alerts(20, Frame(Color.Black), Frame(Color.White, 20)));
+    Assert.False(Alerts(1, Frame(Color.Black), Frame(Color.White, 20)));
+  }
+
+  [Fact]
+  public void ButtonOneNotifiesAndButtonTwoStopsTheCapture()
+  {
+    GUIImage image = Open(1, 900, Frame(Color.Red), Frame(Color.Blue));
+    WaitFor(() => image.MemoryImage != null);
+    GUIWindowManager.Click(3);
+    GUIWindowManager.Click(2);
+    Thread.Sleep(1500);
+    Assert.Contains("200x200] 5 s", output.ToString());
+    AssertShows(Color.Red, image.MemoryImage);
   }
 }
