@@ -34,7 +34,7 @@ class Program
       string[] words = line.Split(' ');
       if (words[0] == "open")
       {
-        GUIWindowManager.ActivateWindow(plugin.GetID);
+        GUIWindowManager.ActivateWindow(words.Length > 1 ? int.Parse(words[1]) : plugin.GetID);
       }
       else if (words.Length > 1)
       {

@@ -203,6 +203,12 @@ namespace WebCam_Monitor
       base.OnClicked(controlId, control, actionType);
     }
 
+    protected override void OnPageDestroy(int newWindowId)
+    {
+      WebCamCapture.Stop();
+      base.OnPageDestroy(newWindowId);
+    }
+
     // stop capture
     private void OnButtonTwo()
     {
@@ -237,8 +243,8 @@ namespace WebCam_Monitor
       int same = 0;
       int unequal = 0;
 
-      // calculate percentage
-      double deviation = Convert.ToDouble(sensControl.IntValue / 1000.0);
+      // weight of a differing pixel
+      double deviation = Convert.ToDouble(sensControl.IntValue);
 
 
 
@@ -265,10 +271,10 @@ namespace WebCam_Monitor
 
         }
        }
+      newImage.Dispose();
+      compareImage.Dispose();
 
-         // With a 200x200 frame (40000 pixels) and a factor of 0.01, 30000 differing pixels scale
-         // to 300, which is not above 10000 matching, so the result is true. With a factor of
-         // 0.02, more than about 39216 pixels must differ to return false.
+         // too much change once the weighted differing pixels outnumber the matching ones
          same = Convert.ToInt32(same * deviation);
         if (same > unequal)
         {

@@ -11,15 +11,6 @@ namespace MediaPortal.GUI.Library
 {
   public interface ISetupForm
   {
-    string PluginName();
-    string Description();
-    string Author();
-    void ShowPlugin();
-    bool CanEnable();
-    int GetWindowId();
-    bool DefaultEnabled();
-    bool HasSetup();
-    bool GetHome(out string strButtonText, out string strButtonImage, out string strButtonImageFocus, out string strPictureImage);
   }
 
   public class SkinControlAttribute : Attribute
@@ -126,6 +117,10 @@ namespace MediaPortal.GUI.Library
     {
     }
 
+    protected internal virtual void OnPageDestroy(int newWindowId)
+    {
+    }
+
     protected internal virtual void OnClicked(int controlId, GUIControl control, Action.ActionType actionType)
     {
     }
@@ -133,7 +128,8 @@ namespace MediaPortal.GUI.Library
 
   public static class GUIWindowManager
   {
-    private static Dictionary<int, GUIWindow> windows = new Dictionary<int, GUIWindow>();
+    // window 0 is home
+    private static Dictionary<int, GUIWindow> windows = new Dictionary<int, GUIWindow> { { 0, new GUIWindow() } };
 
     public static int ActiveWindow;
 
@@ -149,6 +145,7 @@ namespace MediaPortal.GUI.Library
 
     public static void ActivateWindow(int id)
     {
+      windows[ActiveWindow].OnPageDestroy(id);
       ActiveWindow = id;
       windows[id].OnPageLoad();
     }

@@ -105,21 +105,30 @@ public class PluginTests
   }
 
   [Fact]
-  public void FrameThatChangesNearlyEveryPixelAlerts()
+  public void FrameThatChangesEnoughPixelsForTheSensitivityAlerts()
   {
     Assert.True(Alerts(1, Frame(Color.Black), Frame(Color.White)));
     Assert.False(Alerts(20, Frame(Color.White), Frame(Color.White)));
-    Assert.True(Alerts(20, Frame(Color.Black), Frame(Color.White, 20)));
-    Assert.False(Alerts(1, Frame(Color.Black), Frame(Color.White, 20)));
+    Assert.True(Alerts(20, Frame(Color.White), Frame(Color.White, 64)));
+    Assert.False(Alerts(1, Frame(Color.White), Frame(Color.White, 64)));
   }
 
-  [Fact]
-  public void ButtonOneNotifiesAndButtonTwoStopsTheCapture()
+  [Theory]
+  [InlineData(3)]
+  [InlineData(0)]
+  public void ButtonOneNotifiesAndButtonTwoOrLeavingStopsTheCapture(int stop)
   {
     GUIImage image = Open(1, 900, Frame(Color.Red), Frame(Color.Blue));
     WaitFor(() => image.MemoryImage != null);
-    GUIWindowManager.Click(3);
     GUIWindowManager.Click(2);
+    if (stop > 0)
+    {
+      GUIWindowManager.Click(stop);
+    }
+    else
+    {
+      GUIWindowManager.ActivateWindow(stop);
+    }
     Thread.Sleep(1500);
     Assert.Contains("200x200] 5 s", output.ToString());
     AssertShows(Color.Red, image.MemoryImage);
