@@ -9,7 +9,6 @@ using MediaPortal.GUI.Library;
 using MediaPortal.Dialogs;
 using Webcam_Test;
 using WebCam_Capture;
-using WebCam_Monitor;
 
 #endregion
 
@@ -81,8 +80,7 @@ namespace WebCam_Monitor
     // get ID of windowplugin belonging to this setup
     public int GetWindowId()
     {     
-      // Must equal GetID so the home-menu button opens this window.
-      return 8080;
+      return GetID;
     }
 
     // Indicates if plugin is enabled by default;
