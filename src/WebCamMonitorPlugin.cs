@@ -242,29 +242,27 @@ namespace WebCam_Monitor
       int unequal = 0;
 
       // weight of a differing pixel
-      double deviation = Convert.ToDouble(sensControl.IntValue);
+      int deviation = sensControl.IntValue;
 
 
 
-      for (var width = 0; width < newImage.Width; width++)
+      for (var x = 0; x < newImage.Width; x++)
       {
 
-        for (var height = 0; height < newImage.Height; height++)
+        for (var y = 0; y < newImage.Height; y++)
         {
           // get pixel from image one
-          pixelOne = newImage.GetPixel(width, height);
-          pixelTwo = compareImage.GetPixel(width, height);
+          pixelOne = newImage.GetPixel(x, y);
+          pixelTwo = compareImage.GetPixel(x, y);
           
           // compare pixel
             if (pixelOne != pixelTwo)
             {
-              // This counter counts pixels that differ, and the other counter counts pixels that
-              // match.
-              same++;
+              unequal++;
             }
             else
             {
-              unequal++;
+              same++;
             }
 
         }
@@ -273,8 +271,8 @@ namespace WebCam_Monitor
       compareImage.Dispose();
 
          // too much change once the weighted differing pixels outnumber the matching ones
-         same = Convert.ToInt32(same * deviation);
-        if (same > unequal)
+         unequal = unequal * deviation;
+        if (unequal > same)
         {
           return false;
         }
