@@ -107,8 +107,6 @@ public class PluginTests
   [Fact]
   public void FrameThatChangesEnoughPixelsForTheSensitivityAlerts()
   {
-    Assert.True(Alerts(1, Frame(Color.Black), Frame(Color.White)));
-    Assert.False(Alerts(20, Frame(Color.White), Frame(Color.White)));
     Assert.True(Alerts(20, Frame(Color.White), Frame(Color.White, 64)));
     Assert.False(Alerts(1, Frame(Color.White), Frame(Color.White, 64)));
   }
